@@ -1,0 +1,5 @@
+public enum CMissionName
+{
+	ACTIVITY,
+	Sniper
+}
