@@ -129,10 +129,9 @@ namespace C_SCREEN_EFFECT
         {
             base.OnFadeOutUpdate(t);
             base.OnFadeOutUpdate(t);
-            // Applied to the already-reduced value every frame, so the decay compounds instead of
-            // following 1 - t linearly.
-            tmpCommand.y = tmpCommand.y * (1 - t);
-            tmpCommand.z = tmpCommand.z * (1 - t);
+            // Scales the live command, so the decay follows 1 - t linearly.
+            tmpCommand.y = command.y * (1 - t);
+            tmpCommand.z = command.z * (1 - t);
             mat.SetVector("_Command", tmpCommand);
         }
 

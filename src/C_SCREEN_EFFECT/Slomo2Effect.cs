@@ -132,9 +132,9 @@ namespace C_SCREEN_EFFECT
         {
             base.OnFadeOutUpdate(t);
             base.OnFadeOutUpdate(t);
-            // Multiplies the running copy each frame, so the fade falls faster than linear in t.
-            tmpCommand.y = tmpCommand.y * (1 - t);
-            tmpCommand.z = tmpCommand.z * (1 - t);
+            // Scales the live command, so the fade is linear in t.
+            tmpCommand.y = command.y * (1 - t);
+            tmpCommand.z = command.z * (1 - t);
             mat.SetVector("_Command", tmpCommand);
         }
         override public void OnGUI()

@@ -61,6 +61,7 @@ namespace C_SCREEN_EFFECT
             // Reading the value back from the material makes the fade start from what is actually
             // shown.
             tmpAmp = mat.GetFloat("_Amp");
+            state = EffectState.Dismiss;
         }
         public override void OnFadeOutUpdate(float t)
         {

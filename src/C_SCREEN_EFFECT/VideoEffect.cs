@@ -84,6 +84,7 @@ namespace C_SCREEN_EFFECT
             _Luminance = mat.GetFloat("_Luminance");
 
             tmpAmp = mat.GetFloat("_Amp");
+            state = EffectState.Dismiss;
         }
 
         public override void OnFadeOutUpdate(float t)

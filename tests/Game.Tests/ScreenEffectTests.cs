@@ -52,6 +52,17 @@ public class ScreenEffectTests : SceneTest
         screen.Pop();
         Run(screen.fadeOutTime / 2);
         Assert.Equal(0.75f, dark.GetFloat("_Amp"), 3);
+        Run(screen.fadeOutTime / 2);
+
+        foreach (CEffect type in new[] { CEffect.Slomo1, CEffect.Slomo2 })
+        {
+            Material slomo = screen.Push(type).mat;
+            Run(3);
+            float color = slomo.GetVector("_Command").y;
+            screen.Pop();
+            Run(screen.fadeOutTime / 2);
+            Assert.Equal(color / 2, slomo.GetVector("_Command").y, 3);
+        }
     }
 
     [Fact]
