@@ -20,7 +20,7 @@ namespace C_SCREEN_EFFECT
         float colorB;
         float shine = 0;
         bool isShowingShowed = false;
-        bool isIncreateShine = false;
+        bool isIncreaseShine = false;
         float tamp;
         public ShieldEffect(CEffect tp, Material mat)
         {
@@ -82,13 +82,13 @@ namespace C_SCREEN_EFFECT
         /// </summary>
         void UpdateShine()
         {
-            if (isIncreateShine)
+            if (isIncreaseShine)
             {
                 shine += minShine * Time.deltaTime;
                 shine = Mathf.Clamp(shine, minShine, maxShine);
                 if (shine >= maxShine)
                 {
-                    isIncreateShine = !isIncreateShine;
+                    isIncreaseShine = !isIncreaseShine;
                 }
             }
             else
@@ -97,7 +97,7 @@ namespace C_SCREEN_EFFECT
                 shine = Mathf.Clamp(shine, minShine, maxShine);
                 if (shine <= minShine)
                 {
-                    isIncreateShine = !isIncreateShine;
+                    isIncreaseShine = !isIncreaseShine;
                 }
             }
             mat.SetFloat("_Shine", shine);

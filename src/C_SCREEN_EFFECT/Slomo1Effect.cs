@@ -72,8 +72,8 @@ namespace C_SCREEN_EFFECT
                     float t = currentBeat / beatCount;
                     // If the hv_slomo_time curve returns 0, duration is 0 and progress becomes
                     // infinite or NaN before the clamp.
-                    float duartion = frequence.Evaluate(t) * maxBeatDuration;
-                    float progress = currentTime / duartion;
+                    float duration = frequence.Evaluate(t) * maxBeatDuration;
+                    float progress = currentTime / duration;
                     if (progress > 1)
                     {
                         progress = 1;
@@ -82,7 +82,7 @@ namespace C_SCREEN_EFFECT
                     command.y = commandYCurve.Evaluate(progress) * t;
                     command.z = commandZCurve.Evaluate(progress) * 0.02f;
 
-                    if (currentTime > duartion)
+                    if (currentTime > duration)
                     {
                         currentBeat++;
                         currentTime = 0;

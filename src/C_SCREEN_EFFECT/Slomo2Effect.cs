@@ -49,8 +49,8 @@ namespace C_SCREEN_EFFECT
                     float t0 = 1;
                     // Steady loop length is four times the curve value at t 1, times 0.9; for
                     // example a curve value of 1 gives 3.6 seconds.
-                    float duartion0 = 4 * frequence.Evaluate(t0) * maxBeatDuration;
-                    float progress0 = currentTime / duartion0;
+                    float duration0 = 4 * frequence.Evaluate(t0) * maxBeatDuration;
+                    float progress0 = currentTime / duration0;
                     if (progress0 > 1)
                     {
                         progress0 = 1;
@@ -60,7 +60,7 @@ namespace C_SCREEN_EFFECT
                     command.y = 0.3f + color1Curve.Evaluate(progress0) * 0.1f;
                     command.z = beatCurve.Evaluate(progress0) * 0.01f;
 
-                    if (currentTime > duartion0)
+                    if (currentTime > duration0)
                     {
                         currentBeat++;
                         currentTime = 0;
@@ -77,8 +77,8 @@ namespace C_SCREEN_EFFECT
                 case EffectState.Showing:
                     currentTime += deltaTime;
                     float t = currentBeat / beatCount;
-                    float duartion = frequence.Evaluate(t) * maxBeatDuration;
-                    float progress = currentTime / duartion;
+                    float duration = frequence.Evaluate(t) * maxBeatDuration;
+                    float progress = currentTime / duration;
                     if (progress > 1)
                     {
                         progress = 1;
@@ -89,7 +89,7 @@ namespace C_SCREEN_EFFECT
                     command.y = t * 0.3f + commandYCurve.Evaluate(progress) * 0.1f;
                     command.z = commandZCurve.Evaluate(progress) * 0.02f;
 
-                    if (currentTime > duartion)
+                    if (currentTime > duration)
                     {
                         currentBeat++;
                         currentTime = 0;

@@ -67,8 +67,8 @@ namespace C_SCREEN_EFFECT
 
                     // Loop length follows the curve at the current progress, so it changes while
                     // progress ramps.
-                    float duartion0 = 4 * frequence.Evaluate(progress) * maxBeatDuration;
-                    float progress0 = currentTime / duartion0;
+                    float duration0 = 4 * frequence.Evaluate(progress) * maxBeatDuration;
+                    float progress0 = currentTime / duration0;
                     if (progress0 > 1)
                     {
                         progress0 = 1;
@@ -84,7 +84,7 @@ namespace C_SCREEN_EFFECT
                     command.y = (progress) * (1.4f + color1Curve.Evaluate(progress0) * 0.6f);
                     command.z = beatCurve.Evaluate(progress0) * 0.01f * (progress);
 
-                    if (currentTime > duartion0)
+                    if (currentTime > duration0)
                     {
                         currentBeat++;
                         currentTime = 0;
@@ -101,8 +101,8 @@ namespace C_SCREEN_EFFECT
                     // progress is reused: here it is the beat share 0, 0.5 or 1, and Show resets
                     // it to 0 for the steady ramp.
                     progress = currentBeat / beatCount;
-                    float duartion = frequence.Evaluate(progress) * maxBeatDuration;
-                    float progress1 = currentTime / duartion;
+                    float duration = frequence.Evaluate(progress) * maxBeatDuration;
+                    float progress1 = currentTime / duration;
                     if (progress1 > 1)
                     {
                         progress1 = 1;
@@ -113,7 +113,7 @@ namespace C_SCREEN_EFFECT
 
                     // Uses >= unlike the other slow-motion effects, so a zero duration still moves
                     // to the next beat.
-                    if (currentTime >= duartion)
+                    if (currentTime >= duration)
                     {
                         currentBeat++;
                         currentTime = 0;

@@ -24,7 +24,7 @@ namespace C_SCREEN_EFFECT
         float colorB;
         float shine = 0;
         bool isShowingShowed = false;
-        bool isIncreateShine = false;
+        bool isIncreaseShine = false;
         bool isBeat = false;
         /// <summary>
         /// Starts at the interval so the first beat fires on the first wave update.
@@ -87,13 +87,13 @@ namespace C_SCREEN_EFFECT
 
         void UpdateShine()
         {
-            if (isIncreateShine)
+            if (isIncreaseShine)
             {
                 shine += minShine * Time.deltaTime;
                 shine = Mathf.Clamp(shine, minShine, maxShine);
                 if (shine >= maxShine)
                 {
-                    isIncreateShine = !isIncreateShine;
+                    isIncreaseShine = !isIncreaseShine;
                 }
             }
             else
@@ -102,7 +102,7 @@ namespace C_SCREEN_EFFECT
                 shine = Mathf.Clamp(shine, minShine, maxShine);
                 if (shine <= minShine)
                 {
-                    isIncreateShine = !isIncreateShine;
+                    isIncreaseShine = !isIncreaseShine;
                 }
             }
             mat.SetFloat("_Shine", shine);
