@@ -10,7 +10,7 @@ public class GameMenuEnemyDirection : MonoBehaviour {
 
 	private List<GameMenuEnemyDirectionView> viewList = new List<GameMenuEnemyDirectionView>();
 
-	private float maxZombieAngle;
+	private float nearestZombieAngle;
 	private float lastTurnTime;
 
 	// Update is called once per frame
@@ -26,10 +26,10 @@ public class GameMenuEnemyDirection : MonoBehaviour {
 				viewList.Add(viewTrans.GetComponent<GameMenuEnemyDirectionView>());
 			}
 		}
-		maxZombieAngle = 0;
+		nearestZombieAngle = 0;
 		// This holds the nearest distance so far, so the pick is the closest zombie lying beyond
 		// 80 degrees.
-		float maxDist = float.MaxValue;
+		float nearestDist = float.MaxValue;
 		for(int i = 0; i < viewList.Count; i++)
 		{
 			if(i < StgZombieBornDealer.zombies.Count)
@@ -37,17 +37,17 @@ public class GameMenuEnemyDirection : MonoBehaviour {
 				viewList[i].SetZombie(StgZombieBornDealer.zombies[i], centerRoot);
 				float angle = viewList[i].targetAngle;
 				float dist = viewList[i].dist;
-				if(Mathf.Abs(angle) > turnMinAngle && dist < maxDist)
+				if(Mathf.Abs(angle) > turnMinAngle && dist < nearestDist)
 				{
-					maxDist = dist;
-					maxZombieAngle = angle;
+					nearestDist = dist;
+					nearestZombieAngle = angle;
 				}
 			}
 			else
 				viewList[i].gameObject.SetActive(false);
 		}
-		// maxZombieAngle stays 0 when no zombie qualifies, which hides the button.
-		if(Mathf.Abs(maxZombieAngle) >= turnMinAngle)
+		// nearestZombieAngle stays 0 when no zombie qualifies, which hides the button.
+		if(Mathf.Abs(nearestZombieAngle) >= turnMinAngle)
 			turnButtonObj.SetActive(true);
 		else
 			turnButtonObj.SetActive(false);
@@ -66,7 +66,7 @@ public class GameMenuEnemyDirection : MonoBehaviour {
 		tRotation.from = cameraObj.transform.localEulerAngles;
 		// The angle is negated to face the zombie, with up to 10 degrees of random jitter either
 		// way.
-		tRotation.to = tRotation.from + new Vector3(0, - maxZombieAngle + Random.Range(-10.0f, 10.0f), 0);
+		tRotation.to = tRotation.from + new Vector3(0, - nearestZombieAngle + Random.Range(-10.0f, 10.0f), 0);
 		tRotation.ResetStart();
 		tRotation.ResetFactor();
 		tRotation.duration = 0.5f;
