@@ -56,12 +56,11 @@ namespace C_SCREEN_EFFECT
                     {
                         currentTime = 1;
                     }
-                    float t1 = currentTime;
                     if (showTime < 0)
                     {
                         showTime = 0;
                     }
-                    command.w = commandXCurve.Evaluate(t1) * 0.04f;
+                    command.w = commandXCurve.Evaluate(currentTime) * 0.04f;
                     mat.SetVector("_Command", command);
                     mat.SetFloat("_PTime", timeSinceLoad);
                     break;
@@ -127,7 +126,6 @@ namespace C_SCREEN_EFFECT
         }
         public override void OnFadeOutUpdate(float t)
         {
-            base.OnFadeOutUpdate(t);
             base.OnFadeOutUpdate(t);
             // Scales the live command, so the decay follows 1 - t linearly.
             tmpCommand.y = command.y * (1 - t);

@@ -46,10 +46,9 @@ namespace C_SCREEN_EFFECT
                     break;
                 case EffectState.Show:
                     currentTime += deltaTime;
-                    float t0 = 1;
                     // Steady loop length is four times the curve value at t 1, times 0.9; for
                     // example a curve value of 1 gives 3.6 seconds.
-                    float duration0 = 4 * frequence.Evaluate(t0) * maxBeatDuration;
+                    float duration0 = 4 * frequence.Evaluate(1) * maxBeatDuration;
                     float progress0 = currentTime / duration0;
                     if (progress0 > 1)
                     {
@@ -130,7 +129,6 @@ namespace C_SCREEN_EFFECT
         }
         public override void OnFadeOutUpdate(float t)
         {
-            base.OnFadeOutUpdate(t);
             base.OnFadeOutUpdate(t);
             // Scales the live command, so the fade is linear in t.
             tmpCommand.y = command.y * (1 - t);

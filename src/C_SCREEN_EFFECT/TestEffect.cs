@@ -59,7 +59,7 @@ namespace C_SCREEN_EFFECT
                         time += Time.deltaTime * subEnterTimeScale;
                         time = Mathf.Clamp01(time);
                         // _ColorB goes from 0.2 to 0.5 while _Amp goes from 0 to 1.
-                        mat.SetFloat("_ColorB", (1 - time) * 0.2f + time * 0.5f);
+                        mat.SetFloat("_ColorB", (1 - time) * 0.2f + time * maxColorB);
                         mat.SetFloat("_Amp", time);
                         if (time >= 1)
                         {
