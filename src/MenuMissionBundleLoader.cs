@@ -91,7 +91,7 @@ public class MenuMissionBundleLoader:MonoBehaviour
         {
             // Finished files plus this file's share. With 4 bundles, 1 done and the current one at
             // 0.5: 0.25 + 0.125 = 0.375.
-            float fileF = (float)this.downloaded / (float)this.bundleNameList.Count;
+            float fileF = (float)this.downloaded / this.bundleNameList.Count;
             float progressF = progress / this.bundleNameList.Count;
             this.downloadRoutineDelegate(this,fileF+progressF);
         }

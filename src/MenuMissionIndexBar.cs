@@ -34,7 +34,7 @@ public class MenuMissionIndexBar:MonoBehaviour
     {
         for (int i = 0; i < this.actSprites.Length; i++)
         {
-            MissionActData missionActData = MissionActDatas.Get(i.ToString() + string.Empty);
+            MissionActData missionActData = MissionActDatas.Get(i.ToString());
             if (missionActData == null)
             {
                 this.actSprites[i].gameObject.SetActive(false);
